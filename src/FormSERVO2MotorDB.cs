@@ -65,7 +65,7 @@ namespace MotorDB
 
         private void FormSERVO2MotorDB_Load(object sender, EventArgs e)
         {
-            if (m_MotorDB.LoadFromDevice(m_cmd) == DEVICE_RESULT.OK)
+            if (m_MotorDB.LoadFromDevice(m_cmd) == DOWNLOAD_RESULT.SUCCESS)
             {
                 // All three are cleared first, so a stored type outside 0 to 2 leaves none
                 // selected.
@@ -130,7 +130,7 @@ namespace MotorDB
 
             // On failure the dialog stays open with the edited values so the save can be tried
             // again.
-            if (m_MotorDB.SaveToDevice(m_cmd) == DEVICE_RESULT.OK)
+            if (m_MotorDB.SaveToDevice(m_cmd) == DOWNLOAD_RESULT.SUCCESS)
             {
                 this.DialogResult = DialogResult.OK;
             }

@@ -66,7 +66,7 @@ namespace MotorDB
         {
             // Boxes are filled only when the read succeeds; on failure they keep their initial
             // text and the dialog is cancelled.
-            if (m_MotorDB.LoadFromDevice(m_cmd) == COMM_RESULT.SUCCESS)
+            if (m_MotorDB.LoadFromDevice(m_cmd) == DOWNLOAD_RESULT.SUCCESS)
             {
                 textBoxParam1.Text = m_MotorDB.Param_RunCurrent.ToString();
                 textBoxParam2.Text = m_MotorDB.Param_StopCurrent.ToString();
@@ -129,7 +129,7 @@ namespace MotorDB
             m_MotorDB.Param_SemiClosed = ushort.Parse(textBoxADVParam8.Text);
             m_MotorDB.Param_BoostAccel = int.Parse(textBoxADVParam9.Text);
 
-            if (m_MotorDB.SaveToDevice(m_cmd) == COMM_RESULT.SUCCESS)
+            if (m_MotorDB.SaveToDevice(m_cmd) == DOWNLOAD_RESULT.SUCCESS)
             {
                 DialogResult = DialogResult.OK;
             }

@@ -33,7 +33,8 @@ namespace MotorDB
         public bool IsLoaded { get; private set; }
         /// <summary>
         /// Reads the image from the drive into m_MotorDB. IsLoaded is cleared first, so a failed
-        /// read leaves the object marked as not loaded even if an earlier load had succeeded.
+        /// read returns CMDFAILED and leaves the object marked as not loaded even if an earlier
+        /// load had succeeded.
         /// </summary>
         public DOWNLOAD_RESULT LoadFromDevice(ICommand cmd)
         {
@@ -42,9 +43,10 @@ namespace MotorDB
             if (cmd.CmdGetHiddenParam(ref m_MotorDB))
             {
                 IsLoaded = true;
+                return DOWNLOAD_RESULT.SUCCESS;
             }/* Start of if CmdGetHiddenParam Success */
 
-            return DOWNLOAD_RESULT.SUCCESS;
+            return DOWNLOAD_RESULT.CMDFAILED;
         }
 
         /// <summary>
@@ -121,6 +123,31 @@ namespace MotorDB
             // one complete image rather than partial updates.
             ret = SaveToDevice(cmd);
             return ret;
+        }
+
+        /// <summary>
+        /// Answers the 16-bit word at word position index, the position SetRawParameter writes.
+        /// When update is true or no image is loaded, the image is first read from the drive. With
+        /// no image to read, or an index of 84 or more, it returns false with result 0.
+        /// </summary>
+        public bool TryGetParameter(out int result, ushort index, ICommand cmd = null, bool update = false)
+        {
+            result = 0;
+            if (update || false == IsLoaded || null == m_MotorDB)
+            {
+                if (null == cmd || DOWNLOAD_RESULT.SUCCESS != LoadFromDevice(cmd))
+                {
+                    return false;
+                }/* End of if LoadFromDevice Fail */
+            }/* End of if Image needed */
+
+            if (index >= 84)
+            {
+                return false;
+            }/* End of if Invalid Param. */
+
+            result = BitConverter.ToInt16(m_MotorDB.Buffer, index * 2);
+            return true;
         }
 
         /// <summary>
