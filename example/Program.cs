@@ -60,11 +60,11 @@ namespace MotorDB.Example
         /// </summary>
         static MotorParameterCategory Category(string name, ushort speedAddress, ushort directionAddress)
         {
-            var direction = new MotorParameterItem { Address = directionAddress, Name = new TextAttribute(name + " direction") };
+            var direction = new MotorParameterItem { Address = directionAddress, Name = new TextAttribute("Direction") };
             direction.Options[0] = new TextAttribute("CW");
             direction.Options[1] = new TextAttribute("CCW");
             var category = new MotorParameterCategory { Name = new TextAttribute(name) };
-            category.Items.Add(new MotorParameterItem { Address = speedAddress, Name = new TextAttribute(name + " speed"), Unit = new TextAttribute("pps") });
+            category.Items.Add(new MotorParameterItem { Address = speedAddress, Name = new TextAttribute("Speed"), Unit = new TextAttribute("pps") });
             category.Items.Add(direction);
             return category;
         }
