@@ -86,7 +86,7 @@ namespace MotorDB
 				}
 				else if (product_type.Equals("Ezi-STEP", StringComparison.CurrentCultureIgnoreCase))
                 {
-					this.FileType = MOTORDBFILETYPE.SERVO;
+					this.FileType = MOTORDBFILETYPE.STEP;
 				}
 				else if (product_type.Equals("Ezi-SERVO2", StringComparison.CurrentCultureIgnoreCase))
 				{

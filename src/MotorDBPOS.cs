@@ -104,9 +104,9 @@ namespace MotorDB
             {
                 if (MOTORDB_CMD.WRITE == data.Command)
                 {
-                    // Add throws ArgumentException if the address is already in the map, whether
-                    // from a repeated entry in the file or from an earlier download or read.
-                    m_dictParam.Add(data.Address, data.Value);
+                    // An address already in the map, from a repeated entry in the file or from an
+                    // earlier download or read, takes the new value.
+                    m_dictParam[data.Address] = data.Value;
                     // A failed write marks the result, but the loop goes on, so every remaining
                     // entry is still recorded and sent.
                     if (false == cmd.CmdDrive2SetParam(data.Address, data.Value))

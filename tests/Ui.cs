@@ -71,4 +71,28 @@ namespace MotorDB.Tests
             textBox.Modified = true;
         }
     }
+
+    /// <summary>
+    /// Parameter files that a test writes to a temporary folder.
+    /// </summary>
+    static class TestFiles
+    {
+        public static string Write(params string[] lines)
+        {
+            string path = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllLines(path, lines);
+            return path;
+        }
+
+        public static string Json(string productType, string operations)
+        {
+            return Write("{ \"Info\": { \"Product_Type\": \"" + productType + "\", \"JSON_Ver\": \"1.0.0\" },",
+                "  \"Operations\": [" + operations + "] }");
+        }
+
+        public static string Mda(int index, int data)
+        {
+            return "{ \"Operation\": \"MDA\", \"Index\": " + index + ", \"Data\": " + data + " }";
+        }
+    }
 }
