@@ -163,7 +163,7 @@ namespace MotorDB.Tests
                 var form = new FormMotorParameter { Device = PosDrive(drive) };
                 Ui.ShowDialog(form, () =>
                 {
-                    var groups = form.Controls.Find("middlePanel", true)[0].Controls[0].Controls.OfType<GroupBox>();
+                    var groups = Ui.Find<Panel>(form, "middlePanel").Controls[0].Controls.OfType<GroupBox>();
                     Assert.Equal(new[] { "Motor Parameter", "Origin" }, groups.Select(g => g.Text));
                     var rows = Rows(form);
                     Assert.Equal(new[] { "Speed", "Direction" }, rows.Select(r => r.Title));
@@ -194,7 +194,7 @@ namespace MotorDB.Tests
 
                 form = new FormMotorParameter();
                 Assert.Empty(Rows(form));
-                Assert.Equal("motor parameter not found.", form.Controls.Find("middlePanel", true)[0].Controls.OfType<Label>().Single().Text);
+                Assert.Equal("motor parameter not found.", Ui.Find<Panel>(form, "middlePanel").Controls.OfType<Label>().Single().Text);
             });
         }
 
