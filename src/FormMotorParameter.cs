@@ -114,8 +114,9 @@ namespace MotorDB
         }
 
         /// <summary>
-        /// Returns "value unit"; a null value gives an empty value part and a null unit leaves the
-        /// value alone, e.g. "----" plus a unit gives "---- " followed by the unit's resource text.
+        /// Returns "value unit"; a null value gives an empty value part and a null unit, or one with
+        /// no text to show, leaves the value alone, e.g. "----" plus a unit gives "---- " followed
+        /// by the unit's resource text.
         /// </summary>
         private string GetValueString(object valueObject, TextAttribute unitAttr)
         {            
@@ -130,7 +131,7 @@ namespace MotorDB
             {
                 string unitValue = GetString(unitAttr);
 
-                if (string.IsNullOrEmpty(unitAttr.Text) == false)
+                if (string.IsNullOrEmpty(unitValue) == false)
                 {
                     valueStr = valueStr + " " + unitValue;
                 }
@@ -215,6 +216,11 @@ namespace MotorDB
             this.topPanel.SuspendLayout();
             try
             {
+                // The old label is disposed, not only removed, so its handle is released.
+                for (int i = this.topPanel.Controls.Count - 1; i >= 0; i--)
+                {
+                    this.topPanel.Controls[i].Dispose();
+                }
                 this.topPanel.Controls.Clear();
 
                 Label label = new Label
@@ -250,6 +256,12 @@ namespace MotorDB
                 // parameter rows.
                 string errorText = null;
 
+                // The old panels, group boxes and rows are disposed, not only removed, so their
+                // handles are released.
+                for (int i = this.middlePanel.Controls.Count - 1; i >= 0; i--)
+                {
+                    this.middlePanel.Controls[i].Dispose();
+                }
                 this.middlePanel.Controls.Clear();
 
                 // Old rows are dropped together with the old controls so stale Tags are never read

@@ -120,12 +120,14 @@ namespace MotorDB
             
             m_MotorDB.Param_MechType = iMachType;
 
-            // Unparsable text saves 0, because TryParse sets its output to 0 on failure; e.g.
-            // "12a" saves a pitch size of 0.
-            int.TryParse(textBoxPitchSize.Text, out iPitchSize);
+            // Text that is not a whole number in int's range, e.g. "12a", shows the invalid-value
+            // box and keeps the dialog open without writing.
+            if (!int.TryParse(textBoxPitchSize.Text, out iPitchSize) || !int.TryParse(textBoxEncRes.Text, out iEncRes))
+            {
+                MessageBox.Show(Properties.Resources.StringText_InvalidValue, Properties.Resources.StringText_Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             m_MotorDB.Param_PitchSize = iPitchSize;
-
-            int.TryParse(textBoxEncRes.Text, out iEncRes);
             m_MotorDB.Param_EncoderResolution = iEncRes;
 
             // On failure the dialog stays open with the edited values so the save can be tried

@@ -106,28 +106,37 @@ namespace MotorDB
         {
             // Each field is parsed as the type it is stored in, so the text must be a whole number
             // in that type's range: 70000 fails ushort.Parse with OverflowException, and letters
-            // fail with FormatException. Nothing in this method catches these. textBoxParam1,
+            // fail with FormatException. Either shows the invalid-value box and keeps the form
+            // open with the user's edits, and nothing is sent to the drive. textBoxParam1,
             // textBoxParam2 and textBoxADVParam1 are read-only, so they send back the loaded
             // values unchanged.
-            m_MotorDB.Param_RunCurrent = ushort.Parse(textBoxParam1.Text);
-            m_MotorDB.Param_StopCurrent = ushort.Parse(textBoxParam2.Text);
-            m_MotorDB.Param_EncRes = int.Parse(textBoxParam3.Text);
-            m_MotorDB.Param_RefResolution = int.Parse(textBoxParam4.Text);
-            m_MotorDB.Param_InputUnderVoltageAlarmLevel = ushort.Parse(textBoxParam5.Text);
-            m_MotorDB.Param_InputOverVoltageAlarmLevel = ushort.Parse(textBoxParam6.Text);
-            m_MotorDB.Param_MotorUnderVoltageAlarmLevel = ushort.Parse(textBoxParam7.Text);
-            m_MotorDB.Param_MotorOverVoltageAlarmLevel = ushort.Parse(textBoxParam8.Text);
-            m_MotorDB.Param_MotorVoltage = ushort.Parse(textBoxParam9.Text);
+            try
+            {
+                m_MotorDB.Param_RunCurrent = ushort.Parse(textBoxParam1.Text);
+                m_MotorDB.Param_StopCurrent = ushort.Parse(textBoxParam2.Text);
+                m_MotorDB.Param_EncRes = int.Parse(textBoxParam3.Text);
+                m_MotorDB.Param_RefResolution = int.Parse(textBoxParam4.Text);
+                m_MotorDB.Param_InputUnderVoltageAlarmLevel = ushort.Parse(textBoxParam5.Text);
+                m_MotorDB.Param_InputOverVoltageAlarmLevel = ushort.Parse(textBoxParam6.Text);
+                m_MotorDB.Param_MotorUnderVoltageAlarmLevel = ushort.Parse(textBoxParam7.Text);
+                m_MotorDB.Param_MotorOverVoltageAlarmLevel = ushort.Parse(textBoxParam8.Text);
+                m_MotorDB.Param_MotorVoltage = ushort.Parse(textBoxParam9.Text);
 
-            m_MotorDB.Param_BoostCurrent = ushort.Parse(textBoxADVParam1.Text);
-            m_MotorDB.Param_PosReturnInSVON = ushort.Parse(textBoxADVParam2.Text);
-            m_MotorDB.Param_PosControlGain = ushort.Parse(textBoxADVParam3.Text);
-            m_MotorDB.Param_BackEMF = int.Parse(textBoxADVParam4.Text);
-            m_MotorDB.Param_InPosWindow = ushort.Parse(textBoxADVParam5.Text);
-            m_MotorDB.Param_PosLoopSampling = ushort.Parse(textBoxADVParam6.Text);
-            m_MotorDB.Param_TemperatureLimit = int.Parse(textBoxADVParam7.Text);
-            m_MotorDB.Param_SemiClosed = ushort.Parse(textBoxADVParam8.Text);
-            m_MotorDB.Param_BoostAccel = int.Parse(textBoxADVParam9.Text);
+                m_MotorDB.Param_BoostCurrent = ushort.Parse(textBoxADVParam1.Text);
+                m_MotorDB.Param_PosReturnInSVON = ushort.Parse(textBoxADVParam2.Text);
+                m_MotorDB.Param_PosControlGain = ushort.Parse(textBoxADVParam3.Text);
+                m_MotorDB.Param_BackEMF = int.Parse(textBoxADVParam4.Text);
+                m_MotorDB.Param_InPosWindow = ushort.Parse(textBoxADVParam5.Text);
+                m_MotorDB.Param_PosLoopSampling = ushort.Parse(textBoxADVParam6.Text);
+                m_MotorDB.Param_TemperatureLimit = int.Parse(textBoxADVParam7.Text);
+                m_MotorDB.Param_SemiClosed = ushort.Parse(textBoxADVParam8.Text);
+                m_MotorDB.Param_BoostAccel = int.Parse(textBoxADVParam9.Text);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                MessageBox.Show(Resources.StringText_InvalidValue, Resources.StringText_Title, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                return;
+            }
 
             if (m_MotorDB.SaveToDevice(m_cmd) == DOWNLOAD_RESULT.SUCCESS)
             {

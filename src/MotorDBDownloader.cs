@@ -46,6 +46,7 @@ namespace MotorDB
 
             foreach (var device in devicelist)
             {
+                objMotorDB = null;
                 if (device.DeviceType == DEVICETYPE.MOTION)
                 {
                     // Checks run POS, NetBase, servo, then step, so a drive that reports more than

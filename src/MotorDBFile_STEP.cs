@@ -146,9 +146,10 @@ namespace MotorDB
                     string[] bytes_version = m.Groups[4].Value.Split('.');
                     byte t1, t2, t3;
                     // For example, Ezi-Step Bipolar Version 2.10.5 sets FileVersion to that text
-                    // and FileVersionNumber to 2, 10, 5. A part above 255 leaves both unchanged,
-                    // though the header still counts as a success.
-                    if (byte.TryParse(bytes_version[0], out t1) == true
+                    // and FileVersionNumber to 2, 10, 5. Fewer than three parts or a part above 255
+                    // leaves both unchanged, though the header still counts as a success.
+                    if (bytes_version.Length >= 3
+                        && byte.TryParse(bytes_version[0], out t1) == true
                         && byte.TryParse(bytes_version[1], out t2) == true
                         && byte.TryParse(bytes_version[2], out t3) == true)
                     {

@@ -63,7 +63,7 @@ namespace MotorDB
 			}
 			else
 			{
-				JsonTextReader reader;
+				JsonTextReader reader = null;
 				JToken doc;
 				try
 				{
@@ -74,12 +74,17 @@ namespace MotorDB
 				{
 					return rtn;
 				}
+				finally
+				{
+					// The document is read whole, so the file is closed whether or not it parsed.
+					reader?.Close();
+				}
 				JToken oInfo = doc.SelectToken("Info");
-				string product_type = oInfo.Value<string>("Product_Type");
-				string json_vesion = oInfo.Value<string>("JSON_Ver");
+				string product_type = oInfo?.Value<string>("Product_Type") ?? "";
+				string json_vesion = oInfo?.Value<string>("JSON_Ver") ?? "";
 
-				// Product type is compared ignoring case, and an unrecognised value still goes on
-				// to parsing with FileType UNKNOWN.
+				// Product type is compared ignoring case, and an unrecognised or missing value still
+				// goes on to parsing with FileType UNKNOWN; a missing Info or JSON_Ver stays FILEOPEN.
 				if (product_type.Equals("Ezi-SERVO", StringComparison.CurrentCultureIgnoreCase))
                 {
 					this.FileType = MOTORDBFILETYPE.SERVO;
@@ -120,7 +125,6 @@ namespace MotorDB
 						}
 					}
 				}
-				reader.Close();
 			}
 
 			return rtn;
@@ -152,7 +156,7 @@ namespace MotorDB
 
             uint cnt_success = 0;
             uint cnt_fail = 0;
-            var operations = tokenDoc.SelectToken("Operations");
+            var operations = tokenDoc.SelectToken("Operations") ?? new JArray();
             // Each operation is read by its Operation, Index and Data values; Data is read as a
             // long and narrowed to int.
             foreach (JToken oOpe in operations)
@@ -175,7 +179,7 @@ namespace MotorDB
 
             // Operations other than MDA are skipped but counted, and the file is rejected unless
             // MDA entries outnumber them. For example, 3 MDA and 3 others gives WRONGFILE, and an
-            // empty Operations array gives 0 <= 0, also WRONGFILE.
+            // empty or missing Operations array gives 0 <= 0, also WRONGFILE.
             if (cnt_success <= cnt_fail) return DOWNLOAD_RESULT.WRONGFILE;
 
             return DOWNLOAD_RESULT.SUCCESS;

@@ -2,8 +2,8 @@
  * Keeps the parameter set for a positioning drive as a map from address to value and writes it to
  * the drive one parameter at a time. DownloadFromFile picks a file reader, records and sends each
  * WRITE entry, and on success runs the SDP, VMP and SMP function commands in that order.
- * SaveToDevice resends the recorded map and runs SDP and SMP. TryGetParameter answers from the map
- * or reads the drive and caches the answer.
+ * SaveToDevice resends the recorded map and runs SDP and SMP, and fails if the drive rejects
+ * either. TryGetParameter answers from the map or reads the drive and caches the answer.
  */
 using System;
 using System.Collections.Generic;
@@ -69,10 +69,15 @@ namespace MotorDB
             UInt16 error;
             int data2;
             /* Save to File */
-            cmd.CmdDrive2Function(CMD_SDP, 0, 0, out error, out data2);
-            // The results of both function calls are ignored, so SUCCESS is returned once every
-            // parameter has been accepted.
-            cmd.CmdDrive2Function(CMD_SMP, 0, 0, out error, out data2);
+            // A save command the drive rejects gives CMDFAILED and skips the one after it.
+            if (false == cmd.CmdDrive2Function(CMD_SDP, 0, 0, out error, out data2))
+            {
+                return DOWNLOAD_RESULT.CMDFAILED;
+            }/* End of if CmdDrive2Function(SDP) Failed */
+            if (false == cmd.CmdDrive2Function(CMD_SMP, 0, 0, out error, out data2))
+            {
+                return DOWNLOAD_RESULT.CMDFAILED;
+            }/* End of if CmdDrive2Function(SMP) Failed */
 
             return DOWNLOAD_RESULT.SUCCESS;
         }

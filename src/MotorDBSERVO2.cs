@@ -129,10 +129,15 @@ namespace MotorDB
             {
                 return DOWNLOAD_RESULT.CMDFAILED;
             }
-            // The results of these two calls are not checked, so the method reports SUCCESS
-            // whatever they return.
-            cmd.CmdDrive2Function(CMD_SDP, 0, 0, out ret, out server_rstatus);
-            cmd.CmdDrive2Function(CMD_SMP, 0, 0, out ret, out server_rstatus);
+            // A save command the drive rejects gives CMDFAILED and skips the one after it.
+            if (!cmd.CmdDrive2Function(CMD_SDP, 0, 0, out ret, out server_rstatus))
+            {
+                return DOWNLOAD_RESULT.CMDFAILED;
+            }
+            if (!cmd.CmdDrive2Function(CMD_SMP, 0, 0, out ret, out server_rstatus))
+            {
+                return DOWNLOAD_RESULT.CMDFAILED;
+            }
             return DOWNLOAD_RESULT.SUCCESS;
         }
 

@@ -387,9 +387,8 @@ namespace MotorDB
             // An empty version string is rejected as FILEVERIFY before the drive is asked for its
             // version.
             if (dbfile.FileVersion.Length <= 0) return DOWNLOAD_RESULT.FILEVERIFY;
-            // FileVersionNumber must hold at least three bytes and cmd must be non-null here,
-            // since CompareVersion calls it; a mismatch or a failed version read both give
-            // WRONGFILE before anything is written.
+            // FileVersionNumber must hold at least three bytes here. A mismatch, a failed version
+            // read or a null cmd all give WRONGFILE before anything is written.
             if( !CompareVersion(cmd, dbfile.FileVersionNumber[0] ,dbfile.FileVersionNumber[1],dbfile.FileVersionNumber[2]))
             {
                 return DOWNLOAD_RESULT.WRONGFILE;
@@ -463,7 +462,7 @@ namespace MotorDB
         /// </summary>
         private bool CompareVersion(ICommand cmd, byte vernum0, byte vernum1, byte vernum2)
         {
-            if (!cmd.CmdDriverGetVersion(out STEP_VERSION sversion))
+            if (cmd == null || !cmd.CmdDriverGetVersion(out STEP_VERSION sversion))
             {
                 return false;
             }

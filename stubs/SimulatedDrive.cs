@@ -2,7 +2,8 @@
  * Stand-in for a motor drive on the other end of the command channel. It keeps what is written
  * and answers it back: a parameter table for the Drive2 calls, one for the Driver calls, the servo
  * parameter image and a firmware version. Calls lists every write and function it took, in order.
- * While Connected is false every call fails, as with a drive that has gone off the network.
+ * While Connected is false every call fails, as with a drive that has gone off the network, and a
+ * Drive2 function whose code is in RejectedFunctions fails, as with a drive that refuses it.
  */
 using System;
 using System.Collections.Generic;
@@ -18,6 +19,7 @@ namespace NetworkModule
         public SERVO_MOTOR_DB Image { get; } = new SERVO_MOTOR_DB();
         public STEP_VERSION Version { get; set; }
         public List<string> Calls { get; } = new List<string>();
+        public HashSet<byte> RejectedFunctions { get; } = new HashSet<byte>();
 
         public bool CmdGetHiddenParam(ref SERVO_MOTOR_DB motordb)
         {
@@ -49,7 +51,7 @@ namespace NetworkModule
         {
             error = 0;
             data = 0;
-            if (!Connected) return false;
+            if (!Connected || RejectedFunctions.Contains(code)) return false;
             Calls.Add(string.Format("Drive2Function {0} {1} {2}", code, param1, param2));
             return true;
         }

@@ -39,6 +39,8 @@ namespace MotorDB.Tests
             Assert.Equal(new[] { 1, 9, 10000 }, new ushort[] { 1000, 1001, 0x37 }.Select(a => drive.Drive2Params[a]));
             Assert.False(drive.Drive2Params.ContainsKey(0x38));
             Assert.Equal("Drive2Function 8 0 10000", drive.Calls[3]);
+            drive.RejectedFunctions.Add(6);
+            Assert.Equal(DOWNLOAD_RESULT.CMDFAILED, servo2.SaveToDevice(drive));
 
             drive.Connected = false;
             Assert.Equal(DOWNLOAD_RESULT.CMDFAILED, servo2.LoadFromDevice(drive));
@@ -65,6 +67,20 @@ namespace MotorDB.Tests
         public void PosCacheRefusesToLoadFromTheDrive()
         {
             Assert.Equal(DOWNLOAD_RESULT.CMDFAILED, new MotorDBPOS().LoadFromDevice(new SimulatedDrive()));
+        }
+
+        [Fact]
+        public void PosCacheSavesWhatAFileWroteAndReportsARefusedSave()
+        {
+            var drive = new SimulatedDrive();
+            var pos = new MotorDBPOS();
+            Assert.Equal(DOWNLOAD_RESULT.SUCCESS, pos.DownloadFromFile(drive, TestFiles.Write("MAD12", "MDA-5")));
+            drive.Calls.Clear();
+            Assert.Equal(DOWNLOAD_RESULT.SUCCESS, pos.SaveToDevice(drive));
+            Assert.Equal(new[] { "Drive2SetParam 12 -5", "Drive2Function 5 0 0", "Drive2Function 6 0 0" }, drive.Calls);
+
+            drive.RejectedFunctions.Add(5);
+            Assert.Equal(DOWNLOAD_RESULT.CMDFAILED, pos.SaveToDevice(drive));
         }
     }
 }

@@ -55,7 +55,7 @@ namespace MotorDB.Tests
         }
 
         [Fact]
-        public void ServoEditorStaysOpenWhenTheSaveFails()
+        public void ServoEditorStaysOpenWhenAValueIsNotANumberOrTheSaveFails()
         {
             var drive = new SimulatedDrive();
             bool openAfterOK = false;
@@ -64,6 +64,9 @@ namespace MotorDB.Tests
                 var form = new FormSERVOMotorDB { Command = drive };
                 Ui.ShowDialog(form, () =>
                 {
+                    Ui.Type(form, "textBoxParam3", "12a");
+                    Ui.Find<Button>(form, "buttonOK").PerformClick();
+                    Assert.Empty(drive.Calls);
                     drive.Connected = false;
                     Ui.Type(form, "textBoxParam3", "4000");
                     Ui.Find<Button>(form, "buttonOK").PerformClick();
@@ -71,7 +74,7 @@ namespace MotorDB.Tests
                     form.Close();
                 });
             });
-            Assert.Equal(new[] { "save parameter to server failed." }, boxes);
+            Assert.Equal(new[] { "invalid parameter value.", "save parameter to server failed." }, boxes);
             Assert.True(openAfterOK);
         }
 
@@ -119,13 +122,16 @@ namespace MotorDB.Tests
                 var form = new FormSERVO2MotorDB { Command = drive };
                 Ui.ShowDialog(form, () =>
                 {
+                    Ui.Type(form, "textBoxPitchSize", "12a");
+                    Ui.Find<Button>(form, "buttonOK").PerformClick();
+                    Assert.Empty(drive.Calls);
                     drive.Connected = false;
                     Ui.Type(form, "textBoxPitchSize", "8");
                     Ui.Find<Button>(form, "buttonOK").PerformClick();
                     form.Close();
                 });
             }));
-            Assert.Equal(new[] { "load parameter from server failed.", "save parameter to server failed." }, boxes);
+            Assert.Equal(new[] { "load parameter from server failed.", "invalid parameter value.", "save parameter to server failed." }, boxes);
         }
 
         static Motion PosDrive(SimulatedDrive drive)

@@ -93,6 +93,10 @@ namespace MotorDB.Tests
             Assert.Equal(new[] { "CMD Failed." }, Download(TestFiles.Write("MAD1", "MDA1"), drives));
             Assert.Equal(1, first.Drive2Params[1]);
             Assert.Empty(last.Calls);
+
+            var noFamily = new SimulatedDrive();
+            Assert.Empty(Download(TestFiles.Write("MAD1", "MDA1"), new Motion(new SimulatedDrive()) { IsPOSDrive = true }, new Motion(noFamily)));
+            Assert.Empty(noFamily.Calls);
         }
     }
 }

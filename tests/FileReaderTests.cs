@@ -94,11 +94,13 @@ namespace MotorDB.Tests
             Assert.Equal(result, new MotorDBFile_STEP().LoadFile(TestFiles.Write(lines)));
         }
 
-        [Fact]
-        public void StepHeaderVersionIsKeptOnlyWhenEachPartFitsAByte()
+        [Theory]
+        [InlineData("Ezi-Step Bipolar Version 1.256.0")]
+        [InlineData("Ezi-Step Bipolar Version 1.0")]
+        public void StepHeaderVersionIsKeptOnlyWhenThreePartsEachFitAByte(string header)
         {
             var step = new MotorDBFile_STEP();
-            Assert.Equal(DOWNLOAD_RESULT.SUCCESS, step.LoadFile(TestFiles.Write("Ezi-Step Bipolar Version 1.256.0", "LP")));
+            Assert.Equal(DOWNLOAD_RESULT.SUCCESS, step.LoadFile(TestFiles.Write(header, "LP")));
             Assert.Equal("", step.FileVersion);
             Assert.Equal(new byte[3], step.FileVersionNumber);
         }
@@ -113,6 +115,11 @@ namespace MotorDB.Tests
             Assert.Equal(DOWNLOAD_RESULT.WRONGFILE, json.LoadFile(TestFiles.Json("Ezi-POS", TestFiles.Mda(1, 1) + ", " + other)));
             Assert.Equal(DOWNLOAD_RESULT.SUCCESS, json.LoadFile(TestFiles.Json("Ezi-POS", TestFiles.Mda(1, 1) + ", " + TestFiles.Mda(2, 2) + ", " + other)));
             Assert.Equal(2, json.CmdList.Count);
+
+            Assert.False(MotorDBFile_json.Verify(TestFiles.Write("{ \"Operations\": [" + TestFiles.Mda(1, 1) + "] }")));
+            Assert.Equal(DOWNLOAD_RESULT.WRONGFILE, json.LoadFile(TestFiles.Write("{ \"Info\": { \"JSON_Ver\": \"1.0.0\" } }")));
+            Assert.Equal(DOWNLOAD_RESULT.SUCCESS, json.LoadFile(TestFiles.Write("{ \"Info\": { \"JSON_Ver\": \"1.0.0\" }, \"Operations\": [" + TestFiles.Mda(1, 1) + "] }")));
+            Assert.Equal(MOTORDBFILETYPE.UNKNOWN, json.FileType);
         }
 
         [Fact]

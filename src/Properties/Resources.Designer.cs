@@ -195,6 +195,15 @@ namespace MotorDB.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to invalid parameter value..
+        /// </summary>
+        internal static string StringText_InvalidValue {
+            get {
+                return ResourceManager.GetString("StringText_InvalidValue", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to load parameter from server failed..
         /// </summary>
         internal static string StringText_LoadDevice_Failed {
