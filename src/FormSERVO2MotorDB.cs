@@ -73,8 +73,7 @@ namespace MotorDB
                 this.radioButtonMechType1.Checked = false;
                 this.radioButtonMechType2.Checked = false;
 
-                int iValue = m_MotorDB.Param_MechType;
-                switch (iValue)
+                switch (m_MotorDB.Param_MechType)
                 {
                     case 0:
                         this.radioButtonMechType0.Checked = true;

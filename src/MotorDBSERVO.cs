@@ -121,8 +121,7 @@ namespace MotorDB
 
             // The device write happens only after the whole file is copied, so the drive receives
             // one complete image rather than partial updates.
-            ret = SaveToDevice(cmd);
-            return ret;
+            return SaveToDevice(cmd);
         }
 
         /// <summary>
@@ -918,7 +917,7 @@ namespace MotorDB
             }
             set
             {
-                SetDriveParameter(ADDR_DRIVE.Addr_Flags, (int)(value.Data));
+                SetDriveParameter(ADDR_DRIVE.Addr_Flags, value.Data);
             }
         }
 
@@ -933,7 +932,7 @@ namespace MotorDB
             }
             set
             {
-                SetDriveParameter(ADDR_DRIVE.Addr_Flags2, (int)(value.Data));
+                SetDriveParameter(ADDR_DRIVE.Addr_Flags2, value.Data);
             }
         }
 
@@ -948,7 +947,7 @@ namespace MotorDB
             }
             set
             {
-                SetDriveParameter(ADDR_DRIVE.Addr_Flags3, (int)(value.Data));
+                SetDriveParameter(ADDR_DRIVE.Addr_Flags3, value.Data);
             }
         }
 
@@ -963,7 +962,7 @@ namespace MotorDB
             }
             set
             {
-                SetDriveParameter(ADDR_DRIVE.Addr_Flags4, (int)(value.Data));
+                SetDriveParameter(ADDR_DRIVE.Addr_Flags4, value.Data);
             }
         }
 
@@ -978,7 +977,7 @@ namespace MotorDB
             }
             set
             {
-                SetDriveParameter(ADDR_DRIVE.Addr_Switchs, (int)value.Data);
+                SetDriveParameter(ADDR_DRIVE.Addr_Switchs, value.Data);
             }
         }
 
@@ -993,7 +992,7 @@ namespace MotorDB
             }
             set
             {
-                SetDriveParameter(ADDR_DRIVE.Addr_InputVoltLevel, (int)(value.Data));
+                SetDriveParameter(ADDR_DRIVE.Addr_InputVoltLevel, value.Data);
             }
         }
 
@@ -1008,7 +1007,7 @@ namespace MotorDB
             }
             set
             {
-                SetDriveParameter(ADDR_DRIVE.Addr_MotorVoltLevel, (int)(value.Data));
+                SetDriveParameter(ADDR_DRIVE.Addr_MotorVoltLevel, value.Data);
             }
         }
 
