@@ -82,9 +82,7 @@ namespace NetworkModule
         private bool Read(Dictionary<ushort, int> table, ushort address, ref int value)
         {
             if (!Connected) return false;
-            int stored;
-            table.TryGetValue(address, out stored);
-            value = stored;
+            table.TryGetValue(address, out value);
             return true;
         }
 
